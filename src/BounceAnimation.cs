@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Scales a RectTransform from zero or an enlarged size to defaultScale and back, with an optional
-/// overshoot. setDefaultScale must be called first, otherwise defaultScale stays zero and the
-/// animation collapses.
+/// overshoot. defaultScale is the RectTransform's scale when the object wakes, unless setDefaultScale
+/// sets another.
 /// </summary>
 public class BounceAnimation : MonoBehaviour
 {
@@ -15,6 +15,11 @@ public class BounceAnimation : MonoBehaviour
     private Vector2 defaultScale;
 
     private bool playing;
+
+    void Awake()
+    {
+        setDefaultScale(GetComponent<RectTransform>().localScale);
+    }
 
     public void setDefaultScale(Vector2 _defaultScale)
     {

@@ -47,7 +47,7 @@ public class LeaderBoard : MonoBehaviour {
 	
 	void closeClick () {
 	
-		GetComponent<CanvasAnimation>().bounceOut(false,true);
+		GetComponent<BounceAnimation>().bounceOut(false,true);
 	}
 	
 	void splitScore (string score) {

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 public class MainMenu : MonoBehaviour {
 
 	private Button startBtn, leaderBoardBtn;
-	private CanvasAnimation leaderBoardPopUp;
+	private BounceAnimation leaderBoardPopUp;
 	// Use this for initialization
 	void Start () {
 		
@@ -18,7 +18,7 @@ public class MainMenu : MonoBehaviour {
 	
 		startBtn = transform.Find ("StartBtn").GetComponent<Button> ();
 		leaderBoardBtn = transform.Find ("LeaderBoardBtn").GetComponent<Button> ();
-		leaderBoardPopUp = transform.Find ("LeaderBoardPopUp").GetComponent<CanvasAnimation> ();
+		leaderBoardPopUp = transform.Find ("LeaderBoardPopUp").GetComponent<BounceAnimation> ();
 	}
 	
 	private void initialize () {

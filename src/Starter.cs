@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Starter : MonoBehaviour {
 
-	CanvasAnimation register;
+	BounceAnimation register;
 
 	// Use this for initialization
 	void Start () {
@@ -11,7 +11,7 @@ public class Starter : MonoBehaviour {
 	}
 	
 	void findObject () {
-		register = transform.Find("Register").GetComponent<CanvasAnimation> ();
+		register = transform.Find("Register").GetComponent<BounceAnimation> ();
 	}
 	
 	void initialize () {
