@@ -77,7 +77,7 @@ public static class Host
 			return "";
 		var text = g.GetComponent<Text> ();
 		var button = g.GetComponent<Button> ();
-		var shown = (text && text.text != "" ? "\n  " + g.name + ": " + text.text.Replace ("\n", " | ") : "")
+		var shown = (text && text.text != "" ? "\n  " + g.name + ": " + text.text.Trim ().Replace ("\n", " | ") : "")
 			+ (button ? "\n  [" + g.name + "]" + (button.interactable ? "" : " (disabled)") : "");
 		foreach (Transform child in g.transform)
 			shown += Screen (child.gameObject);
@@ -181,7 +181,7 @@ public static class Host
 		bodyPart.damageWhenHt = 10;
 		bodyPart.stuntDuration = 0.5f;
 		bodyPart.zombie = zombie;
-		prefab.AddComponent<Collider> ().size = 60;
+		prefab.AddComponent<Collider> ().size = 300;
 		prefab.AddComponent<Renderer> ();
 		Clips (prefab, ("jalan", 1, true), ("marah", 1, false), ("kenatembak", 0.5f, false), ("mati", 1, false));
 
