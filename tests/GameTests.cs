@@ -30,8 +30,7 @@ public class GameTests
 		var pool = Play.Zombies ();
 		Assert.Equal (3, pool.Length);
 		Assert.All (pool, z => Assert.NotNull (z.GetComponentInChildren<Renderer> ().material.mainTexture));
-		pool[0].GetComponent<BodyPart> ().hit ();
-		pool[0].GetComponent<BodyPart> ().hit ();
+		Play.Kill (pool[0]);
 		Play.Do ("wait 1.1");
 		Assert.False (pool[0].gameObject.activeSelf);
 		Play.Do ("wait 19");
@@ -117,14 +116,10 @@ public class GameTests
 		foreach (var (saved, kept) in new[] { (5, 5), (0, 1) }) {
 			Play.Start ("ann");
 			PlayerPrefs.SetInt ("HighScore", saved);
-			GameSingleton.instance.setLevel (2);
-			GameSingleton.instance.setLimit (5);
-			GameSingleton.instance.setTotalWillSpawn (int.MaxValue);
+			Play.Level2 ();
 			Play.Do ("wait 1", "tap StartBtn", "wait 1", "track found", "wait 0.1");
 			Assert.Equal (5, Play.Zombies ().Length);
-			var zombie = Play.Zombies ()[0];
-			while (!zombie.isDeaded ())
-				zombie.GetComponent<BodyPart> ().hit ();
+			Play.Kill (Play.Zombies ()[0]);
 			var screen = Play.Do ("wait 30");
 			Assert.Contains ("Game Over", screen);
 			Assert.Equal (kept, PlayerPrefs.GetInt ("HighScore"));
@@ -139,7 +134,8 @@ public class GameTests
 		Play.Do ("track found", "wait 0.1");
 		var screen = "";
 		for (int i = 0; i < 60 && !screen.Contains ("You Survived"); i++) {
-			Play.KillAll ();
+			foreach (var zombie in Play.Zombies ())
+				Play.Kill (zombie);
 			screen = Play.Do ("wait 1.1");
 		}
 		Assert.Contains ("GameOverText: You Survived\n  [RetryBtn]\n  [NextBtn]\n  KillCountText: Kill : 10", screen);

@@ -59,9 +59,7 @@ public class MenuTests
 	public void J13EscapeTurnsTheTorchOffResetsTheLevelAndGoesBackToTheMenu ()
 	{
 		Play.Game ();
-		GameSingleton.instance.setLevel (2);
-		GameSingleton.instance.setLimit (5);
-		GameSingleton.instance.setTotalWillSpawn (int.MaxValue);
+		Play.Level2 ();
 		Play.Do ("key Escape");
 		Assert.Contains ("torch off", Play.log.ToString ());
 		Assert.Equal (1, GameSingleton.instance.getLevel ());

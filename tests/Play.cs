@@ -37,12 +37,19 @@ static class Play
 
 	public static Zombie[] Zombies () => UnityEngine.Object.FindObjectsOfType<Zombie> ();
 
-	/// <summary>Hits each live zombie with its body part, as a shot does, until it dies.</summary>
-	public static void KillAll ()
+	/// <summary>Hits the zombie with its body part, as a shot does, until it dies.</summary>
+	public static void Kill (Zombie zombie)
 	{
-		foreach (var zombie in Zombies ())
-			while (!zombie.isDeaded ())
-				zombie.GetComponent<BodyPart> ().hit ();
+		for (int i = 0; i < 100 && !zombie.isDeaded (); i++)
+			zombie.GetComponent<BodyPart> ().hit ();
+	}
+
+	/// <summary>Level 2, as NextBtn sets it.</summary>
+	public static void Level2 ()
+	{
+		GameSingleton.instance.setLevel (2);
+		GameSingleton.instance.setLimit (5);
+		GameSingleton.instance.setTotalWillSpawn (int.MaxValue);
 	}
 
 	/// <summary>A scene of the test's own, built and loaded as the host does with its scenes.</summary>

@@ -77,13 +77,9 @@ public class ServerTests
 	public void J11ANewHighScoreReachesTheLeaderboard ()
 	{
 		Play.Start ("hiro", server);
-		GameSingleton.instance.setLevel (2);
-		GameSingleton.instance.setLimit (5);
-		GameSingleton.instance.setTotalWillSpawn (int.MaxValue);
+		Play.Level2 ();
 		Play.Do ("wait 1", "tap StartBtn", "wait 1", "track found", "wait 0.1");
-		var zombie = Play.Zombies ()[0];
-		while (!zombie.isDeaded ())
-			zombie.GetComponent<BodyPart> ().hit ();
+		Play.Kill (Play.Zombies ()[0]);
 		Assert.Contains ("UpdateScore: New High Score!", Play.Do ("wait 30"));
 		Play.Do ("key Escape", "wait 1");
 		var board = Leaderboard ();
