@@ -173,7 +173,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum QueueMode { CompleteOthers, PlayNow }
+	public enum QueueMode { CompleteOthers }
 
 	/// <summary>Clips by name, each with a length and a loop flag that the scene sets; a looping clip plays until another replaces it.</summary>
 	public class Animation : Component
