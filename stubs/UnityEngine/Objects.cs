@@ -186,7 +186,7 @@ namespace UnityEngine
 		internal static List<Routine> routines = new List<Routine> ();
 		internal static List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)> ();
 		internal static List<AsyncOperation> operations = new List<AsyncOperation> ();
-		public static int frame;
+		internal static int frame;
 
 		/// <summary>Clears everything, kept objects too, and loads the first scene.</summary>
 		public static void Start (string scene)
@@ -283,7 +283,7 @@ namespace UnityEngine
 			g.transform.children.Where (c => inactive || c.gameObject.active).SelectMany (c => Tree (c.gameObject, inactive)).Prepend (g);
 
 		/// <summary>Every object active in the hierarchy: the loaded scene's and the kept ones.</summary>
-		public static List<GameObject> Live () => roots.Where (g => g.active).SelectMany (g => Tree (g, false)).ToList ();
+		internal static List<GameObject> Live () => roots.Where (g => g.active).SelectMany (g => Tree (g, false)).ToList ();
 
 		static void Call (MonoBehaviour mb, string method)
 		{
