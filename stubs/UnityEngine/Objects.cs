@@ -191,8 +191,6 @@ namespace UnityEngine
 		/// <summary>Clears everything, kept objects too, and loads the first scene.</summary>
 		public static void Start (string scene)
 		{
-			foreach (var g in roots.ToList ())
-				Destroy (g);
 			kept.Clear ();
 			routines.Clear ();
 			invokes.Clear ();
