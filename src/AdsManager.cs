@@ -59,11 +59,11 @@ public class AdsManager : MonoBehaviour
 
     public void showVideoAd()
     {
-        // Does nothing when no interstitial has finished loading, and nothing here loads another
-        // one after showing.
+        // Does nothing when no interstitial has finished loading; after showing one it loads the next.
         if (Admob.Instance().isInterstitialReady())
         {
             Admob.Instance().showInterstitial();
+            Admob.Instance().loadInterstitial();
         }
     }
 }

@@ -77,8 +77,16 @@ public class MenuTests
 		Play.Do ("tap StartBtn", "wait 1");
 		Assert.EndsWith ("banner removed\n", Play.log.ToString ().Replace ("\r", "").Split ("Setting")[0]);
 		Assert.Single (Object.FindObjectsOfType<AdsManager> ());
+		int Shown () => Play.log.ToString ().Split ("interstitial shown").Length - 1;
 		AdsManager.instance.showVideoAd ();
+		Play.Do ("wait 0.1");
 		AdsManager.instance.showVideoAd ();
-		Assert.Single (Play.log.ToString ().Split ("interstitial shown").Skip (1));
+		Play.Do ("wait 0.1");
+		Assert.Equal (2, Shown ());
+		// Shown outside AdsManager, none is loaded after it: then showVideoAd shows nothing.
+		admob.Admob.Instance ().showInterstitial ();
+		Play.Do ("wait 0.1");
+		AdsManager.instance.showVideoAd ();
+		Assert.Equal (3, Shown ());
 	}
 }
