@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
+using System.Text.RegularExpressions;
 
 public class LeaderBoard : MonoBehaviour {
 
@@ -52,7 +53,7 @@ public class LeaderBoard : MonoBehaviour {
 	
 	void splitScore (string score) {
 	
-		scoreString = score.Split ('_');
+		scoreString = Regex.Split (score, "(?<=-\\d+)_");
 	}
 	
 	void writeScore () {
@@ -61,7 +62,7 @@ public class LeaderBoard : MonoBehaviour {
 		
 		for (int i=0; i<scoreString.Length-1; i++) {
 		
-			string [] text = scoreString [i].Split ('-');
+			string [] text = Regex.Split (scoreString [i], "-(?=\\d+$)");
 			
 			nameText.text += text[0] + "\n";
 			scoreText.text += text[1] + "\n";

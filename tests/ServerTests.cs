@@ -54,12 +54,13 @@ public class ServerTests
 	{
 		Post ("updateleaderboard.php", "kodeimei=device-b&user=bea&score=7");
 		Post ("updateleaderboard.php", "kodeimei=device-c&user=cid&score=3");
+		Post ("updateleaderboard.php", "kodeimei=device-d&user=jo-an_b&score=4");
 		Post ("updateleaderboard.php", "kodeimei=" + UnityEngine.SystemInfo.deviceUniqueIdentifier + "&user=ann&score=5");
 		Play.Start ("ann", server);
 		Play.Do ("wait 1");
 		var board = Leaderboard ();
-		Assert.Equal (new[] { "bea-7", "ann-5", "cid-3" }, board.rows.Where (r => r is "bea-7" or "ann-5" or "cid-3"));
-		Assert.Equal (board.rows.Select (r => int.Parse (r.Split ('-')[1])).OrderDescending (), board.rows.Select (r => int.Parse (r.Split ('-')[1])));
+		Assert.Equal (new[] { "bea-7", "ann-5", "jo-an_b-4", "cid-3" }, board.rows.Where (r => r is "bea-7" or "ann-5" or "jo-an_b-4" or "cid-3"));
+		Assert.Equal (board.rows.Select (r => int.Parse (r.Split ('-').Last ())).OrderDescending (), board.rows.Select (r => int.Parse (r.Split ('-').Last ())));
 		Assert.Equal ("5", board.mine);
 	}
 
