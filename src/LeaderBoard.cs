@@ -25,6 +25,7 @@ public class LeaderBoard : MonoBehaviour {
 	
 	void OnEnable () {
 	
+		www = new WWW (url, form);
 		StartCoroutine (coroutineGetLeadrBoardData ());
 	}
 	
@@ -42,8 +43,6 @@ public class LeaderBoard : MonoBehaviour {
 	
 		form = new WWWForm ();
 		form.AddField ("kodeimei", SystemInfo.deviceUniqueIdentifier);
-		
-		www = new WWW (url, form);
 	}
 	
 	void closeClick () {
