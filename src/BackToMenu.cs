@@ -9,6 +9,7 @@ public class BackToMenu : MonoBehaviour {
 	
 		if (Input.GetKeyUp (KeyCode.Escape) && !isPressed) {
 		
+			isPressed = true;
 			Vuforia.CameraDevice.Instance.SetFlashTorchMode(false);
 			
 			GameSingleton.instance.setLevel(1);
