@@ -19,11 +19,11 @@ public class FadeAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call starts another coroutine without stopping the last, so repeated calls stack and
-    /// change alpha faster.
+    /// Each call stops the last coroutine before starting another, so repeated calls don't stack.
     /// </summary>
     public void fadeInAndOut()
     {
+        StopAllCoroutines();
         stop = false;
         StartCoroutine(coroutineFadeInOut());
     }
