@@ -6,7 +6,7 @@ using Xunit;
 public class EngineTests
 {
 	[Fact]
-	public void J7TrackingTogglesRenderersAndCollidersUnderTheTargetInactiveOnesToo ()
+	public void TrackingTogglesRenderersAndCollidersUnderTheTargetInactiveOnesToo ()
 	{
 		Play.Game ();
 		Play.Do ("track found", "wait 0.1");
@@ -24,7 +24,7 @@ public class EngineTests
 	}
 
 	[Fact]
-	public void J15FactoryStarterSetsTheFactoryAndTheBehavioursAttach ()
+	public void FactoryStarterSetsTheFactoryAndTheBehavioursAttach ()
 	{
 		BehaviourComponentFactory.Instance = null;
 		Play.Game ();
@@ -37,7 +37,7 @@ public class EngineTests
 	}
 
 	[Fact]
-	public void J16TargetAndSmoothMovementFollowTheMovedCamera ()
+	public void TargetAndSmoothMovementFollowTheMovedCamera ()
 	{
 		Target target = null;
 		smooth_movement follower = null;
@@ -68,7 +68,7 @@ public class EngineTests
 	}
 
 	[Fact]
-	public void J17BounceInOutAndStop ()
+	public void BounceInOutAndStop ()
 	{
 		Play.Start ("ann");
 		Play.Do ("wait 1");
@@ -92,7 +92,7 @@ public class EngineTests
 	}
 
 	[Fact]
-	public void J17FadePulsesTheAlphaAndStopLeavesItAtOne ()
+	public void FadePulsesTheAlphaAndStopLeavesItAtOne ()
 	{
 		FadeAnimation fade = null;
 		Play.Scene (() => {

@@ -8,7 +8,7 @@ public class GameTests
 	static string Log () => Play.log.ToString ();
 
 	[Fact]
-	public void J6TheGameStartsWhenTheTargetIsTracked ()
+	public void TheGameStartsWhenTheTargetIsTracked ()
 	{
 		var screen = Play.Game ();
 		Assert.Equal ("[Game]\n  GameStartText: Find The Image Target | Level : 1 | Kill 10 Zombies", screen);
@@ -21,7 +21,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8WavesSpawnThePoolAndReuseItAfterEachDeath ()
+	public void WavesSpawnThePoolAndReuseItAfterEachDeath ()
 	{
 		Play.Game ();
 		Play.Do ("wait 2");
@@ -39,7 +39,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9ZombiesWalkUpAttackAndDieWhenHit ()
+	public void ZombiesWalkUpAttackAndDieWhenHit ()
 	{
 		Play.Game ();
 		Play.Do ("track found", "wait 0.1");
@@ -64,7 +64,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10ShotsCountDownHitAndReload ()
+	public void ShotsCountDownHitAndReload ()
 	{
 		Play.Game ();
 		Play.Do ("track found", "wait 1.1");
@@ -77,7 +77,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10NoAmmoOnlyClicksAndALostTargetRefills ()
+	public void NoAmmoOnlyClicksAndALostTargetRefills ()
 	{
 		Play.Game ();
 		Play.Do ("track found", "wait 1.1");
@@ -96,7 +96,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11AttacksLowerHealthUntilGameOver ()
+	public void AttacksLowerHealthUntilGameOver ()
 	{
 		Play.Game ();
 		Play.Do ("track found");
@@ -111,7 +111,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11AtLevel2TheHighScoreIsKeptOnlyWhenBeaten ()
+	public void AtLevel2TheHighScoreIsKeptOnlyWhenBeaten ()
 	{
 		foreach (var (saved, kept) in new[] { (5, 5), (0, 1) }) {
 			Play.Start ("ann");
@@ -128,7 +128,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12TenKillsWinThenNextLevelAndRetry ()
+	public void TenKillsWinThenNextLevelAndRetry ()
 	{
 		Play.Game ();
 		Play.Do ("track found", "wait 0.1");

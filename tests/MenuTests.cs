@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void J1RegisterPopsInAndTakesOnlyAValidName ()
+	public void RegisterPopsInAndTakesOnlyAValidName ()
 	{
 		Play.Start ();
 		var panel = Host.Find<BounceAnimation> ("Register").transform;
@@ -22,7 +22,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2ASavedNameGoesStraightToTheMenu ()
+	public void ASavedNameGoesStraightToTheMenu ()
 	{
 		Assert.DoesNotContain ("OkBtn", Play.Start ("ann"));
 		Assert.StartsWith ("[LoadingScreen]", Play.Do ("wait 0.2"));
@@ -30,7 +30,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3LoadingFollowsTheLoad ()
+	public void LoadingFollowsTheLoad ()
 	{
 		Play.Start ("ann");
 		var seen = Enumerable.Range (0, 10).Select (i => Play.Do ("wait 0.03"))
@@ -41,7 +41,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4MenuOpensTheLeaderboardAndStartsTheGame ()
+	public void MenuOpensTheLeaderboardAndStartsTheGame ()
 	{
 		Play.Start ("ann");
 		Assert.DoesNotContain ("CloseBtn", Play.Do ("wait 1"));
@@ -56,7 +56,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J13EscapeTurnsTheTorchOffResetsTheLevelAndGoesBackToTheMenu ()
+	public void EscapeTurnsTheTorchOffResetsTheLevelAndGoesBackToTheMenu ()
 	{
 		Play.Game ();
 		Play.Level2 ();
@@ -69,7 +69,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J14AdsBannerOnTheMenuAndTheInterstitialOnlyWhenReady ()
+	public void AdsBannerOnTheMenuAndTheInterstitialOnlyWhenReady ()
 	{
 		Play.Start ("ann");
 		Play.Do ("wait 1");

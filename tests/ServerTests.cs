@@ -40,7 +40,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J1RegisteringPostsTheNameWithScore0 ()
+	public void RegisteringPostsTheNameWithScore0 ()
 	{
 		Play.Start (null, server);
 		Play.Do ("wait 1", "type NamaField reg", "tap OkBtn", "wait 1");
@@ -50,7 +50,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J5TheLeaderboardListsEveryEntryByScoreAndMine ()
+	public void TheLeaderboardListsEveryEntryByScoreAndMine ()
 	{
 		Post ("updateleaderboard.php", "kodeimei=device-b&user=bea&score=7");
 		Post ("updateleaderboard.php", "kodeimei=device-c&user=cid&score=3");
@@ -65,7 +65,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J5WithoutTheServerMyScoreSaysNoInternetConnection ()
+	public void WithoutTheServerMyScoreSaysNoInternetConnection ()
 	{
 		Play.Start ("ann");
 		Play.Do ("wait 1");
@@ -75,7 +75,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J11ANewHighScoreReachesTheLeaderboard ()
+	public void ANewHighScoreReachesTheLeaderboard ()
 	{
 		Play.Start ("hiro", server);
 		Play.Level2 ();
