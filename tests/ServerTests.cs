@@ -60,7 +60,8 @@ public class ServerTests
 		Play.Do ("wait 1");
 		var board = Leaderboard ();
 		Assert.Equal (new[] { "bea-7", "ann-5", "jo-an_b-4", "cid-3" }, board.rows.Where (r => r is "bea-7" or "ann-5" or "jo-an_b-4" or "cid-3"));
-		Assert.Equal (board.rows.Select (r => int.Parse (r.Split ('-').Last ())).OrderDescending (), board.rows.Select (r => int.Parse (r.Split ('-').Last ())));
+		var scores = board.rows.Select (r => int.Parse (r.Split ('-').Last ())).ToList ();
+		Assert.Equal (scores.OrderDescending (), scores);
 		Assert.Equal ("5", board.mine);
 	}
 
